@@ -116,6 +116,13 @@ namespace Welvevio.Lunch_Picker
 				(CurrencyManager)this.BindingContext[placesDataGridEx.DataSource, placesDataGridEx.DataMember];
 			currDaVi = (System.Data.DataView)currManger.List;
 			currDaVi.AllowNew = false;
+			// Mono's DataGrid repaints nothing when a row changes, and its DataGridBoolColumn shows
+			// and commits the value it read when the edit began, so the edit is dropped instead.
+			currDaVi.ListChanged += delegate
+			{
+				placesDataGridEx.EndEdit(selectedDataGridBoolColumn, placesDataGridEx.CurrentRowIndex, true);
+				placesDataGridEx.Invalidate();
+			};
 			_isRegistered = IsRegistered();
 			// The demo list is used when the app is unregistered or loading fails. Either way the
 			// dataset is cleared first so saved and demo rows never mix.
@@ -648,6 +655,7 @@ namespace Welvevio.Lunch_Picker
 			{
 				dcs.WidthChanged += new EventHandler(dcs_WidthChanged);
 			}
+			placesDataGridEx.PerformLayout();
 			//Selecting
 			if (userSettingsRow.IsUseCuisineTypes)
 			{
@@ -730,6 +738,7 @@ namespace Welvevio.Lunch_Picker
 		private void Startup()
 		{
 			_isRegistered = IsRegistered();
+			currManger.Refresh();
 			ResetRace();
 		}
 		/// <summary>
