@@ -148,7 +148,7 @@ namespace Welvevio.Lunch_Picker
 			this.picksInTheLastDaysLabel.Name = "picksInTheLastDaysLabel";
 			this.picksInTheLastDaysLabel.Size = new System.Drawing.Size(176, 20);
 			this.picksInTheLastDaysLabel.TabIndex = 4;
-			this.picksInTheLastDaysLabel.Text = "Leave out picks of the last days:";
+			this.picksInTheLastDaysLabel.Text = "Skip picks of last days:";
 			// 
 			// picksInTheLastDaysNumericUpDown
 			// 
