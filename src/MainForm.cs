@@ -1248,7 +1248,7 @@ namespace Welvevio.Lunch_Picker
 				if (htInfo.Type == DataGrid.HitTestType.Cell && 
 					htInfo.Row < mainDataset.Place.Rows.Count && htInfo.Column == 0)
 				{
-					MainDataset.PlaceRow pr = (MainDataset.PlaceRow)mainDataset.Place.Rows[htInfo.Row];
+					MainDataset.PlaceRow pr = (MainDataset.PlaceRow)currDaVi[htInfo.Row].Row;
 					if (!pr.IsAveragePriceNull())
 						pr.Selected = !pr.Selected;
 				}

@@ -86,14 +86,15 @@ namespace Welvevio.Lunch_Picker.Tests
 		}
 
 		[Test]
-		public void AClickOnACheckboxTogglesThatPlaceOnly()
+		public void AClickOnACheckboxTogglesThatPlaceOnlyAlsoWhenSorted()
 		{
 			MainForm f = OpenMainForm();
 			DataGrid grid = Get<DataGrid>(f, "placesDataGridEx");
+			Get<System.Data.DataView>(f, "currDaVi").Sort = "AveragePrice";
 			Rectangle cell = grid.GetCellBounds(2, 0);
 			Cursor.Position = grid.PointToScreen(new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
 			Call(f, "placesDataGridEx_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-			Assert.AreEqual(ALL_PLACES.Replace("Burger King;", ""), SelectedNames(f));
+			Assert.AreEqual(ALL_PLACES.Replace("Papa John’s;", ""), SelectedNames(f));
 		}
 
 		[Test]
