@@ -930,6 +930,7 @@ namespace Welvevio.Lunch_Picker
 			calendarButton.Enabled = false;
 			// The high score restarts at 0, so the first nonzero move counts as a lead change.
 			_highScore = 0;
+			_currentLeader = -1;
 			foreach (DataRowView dr in currDaVi)
 			{
 				dr["Score"] = 0;

@@ -152,6 +152,9 @@ namespace Welvevio.Lunch_Picker.Tests
 			Assert.AreEqual(1, Get<int>(f, "_leadChanges"));
 			Call(f, "UpdateScore", 1, 1);
 			Assert.AreEqual(2, Get<int>(f, "_leadChanges"));
+			Click(f, "btnReset_Click");
+			Call(f, "UpdateScore", 1, 1);
+			Assert.AreEqual(1, Get<int>(f, "_leadChanges"), "the first move after Reset changes the lead");
 		}
 
 		[Test]
