@@ -57,10 +57,10 @@ namespace Welvevio.Lunch_Picker
 			CurrencyManager cm = (CurrencyManager)BindingContext[DataSource, DataMember];
 			foreach (int col in GetProgressGridColumns())
 			{
+				Color backColor = TableStyles[ProgressDataTableName].BackColor;
 				for (int row = 0; row < cm.Count; row++)
 				{
-					DrawProgress(e.Graphics, TableStyles[ProgressDataTableName].BackColor,
-						GetCellBounds(row, col), Convert.ToInt32(this[row, col]));
+					DrawProgress(e.Graphics, backColor, GetCellBounds(row, col), Convert.ToInt32(this[row, col]));
 				}
 			}
 		}
