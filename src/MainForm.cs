@@ -653,6 +653,7 @@ namespace Welvevio.Lunch_Picker
 
 			foreach (DataGridColumnStyle dcs in placesDataGridTableStyle.GridColumnStyles)
 			{
+				dcs.WidthChanged -= new EventHandler(dcs_WidthChanged);
 				dcs.WidthChanged += new EventHandler(dcs_WidthChanged);
 			}
 			placesDataGridEx.PerformLayout();
@@ -761,6 +762,7 @@ namespace Welvevio.Lunch_Picker
 				pauseButton.Visible = false;
 				resumeButton.Visible = true;
 				configButton.Enabled = false;
+				searchOptionsButton.Enabled = true;
 			}
 			else
 			{
@@ -774,6 +776,7 @@ namespace Welvevio.Lunch_Picker
 					startButton.Visible = false;
 					pauseButton.Visible = true;
 					configButton.Enabled = false;
+					searchOptionsButton.Enabled = false;
 					resumeButton.Visible = false;
 				}
 				else
@@ -886,6 +889,7 @@ namespace Welvevio.Lunch_Picker
 				pauseButton.Visible = false;
 				startButton.Enabled = false;
 				this.configButton.Enabled = true;
+				searchOptionsButton.Enabled = true;
 			}
 		}
 		private void UpdateScore(Int32 row, Int32 increment)
@@ -1245,8 +1249,8 @@ namespace Welvevio.Lunch_Picker
 				System.Drawing.Point pt = dt.PointToClient(Cursor.Position);
 				DataGrid.HitTestInfo htInfo = dt.HitTest(pt.X, pt.Y);
 				// Only a left click on the checkbox column of an existing place row toggles
-				// selection. Rows with no price are not toggled.
-				if (htInfo.Type == DataGrid.HitTestType.Cell && 
+				// selection, and not while the race runs. Rows with no price are not toggled.
+				if (htInfo.Type == DataGrid.HitTestType.Cell && !tmr.Enabled &&
 					htInfo.Row < mainDataset.Place.Rows.Count && htInfo.Column == 0)
 				{
 					MainDataset.PlaceRow pr = (MainDataset.PlaceRow)currDaVi[htInfo.Row].Row;

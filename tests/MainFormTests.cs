@@ -70,8 +70,10 @@ namespace Welvevio.Lunch_Picker.Tests
 			Timer tmr = Get<Timer>(f, "tmr");
 			Click(f, "btnStart_Click");
 			Assert.IsTrue(tmr.Enabled);
+			Assert.IsFalse(Get<Button>(f, "searchOptionsButton").Enabled, "no limits while the race runs");
 			Click(f, "btnStart_Click");
 			Assert.IsFalse(tmr.Enabled);
+			Assert.IsTrue(Get<Button>(f, "searchOptionsButton").Enabled);
 			Assert.IsTrue(Get<Button>(f, "resumeButton").Visible);
 			Click(f, "btnStart_Click");
 			Assert.IsTrue(tmr.Enabled);
@@ -95,6 +97,9 @@ namespace Welvevio.Lunch_Picker.Tests
 			Cursor.Position = grid.PointToScreen(new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
 			Call(f, "placesDataGridEx_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			Assert.AreEqual(ALL_PLACES.Replace("Papa John’s;", ""), SelectedNames(f));
+			Click(f, "btnStart_Click");
+			Call(f, "placesDataGridEx_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			Assert.AreEqual(ALL_PLACES.Replace("Papa John’s;", ""), SelectedNames(f), "no toggle while the race runs");
 		}
 
 		[Test]
