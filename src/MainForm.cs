@@ -13,19 +13,19 @@ namespace Welvevio.Lunch_Picker
 	{
 		private const int MAX_SCORE_INCREMENT = 4;
 		private const int FINAL_SCORE = 100;
-		private System.Windows.Forms.CurrencyManager currManger = null;
-		private System.Data.DataView currDaVi = null;
+		private System.Windows.Forms.CurrencyManager placesCurrencyManager = null;
+		private System.Data.DataView placesDataView = null;
 		private Int32 _leadChanges = 0;
 		private Int32 _totalPoints = 0;
 		private System.Windows.Forms.Timer tmr;
 		private System.Windows.Forms.Panel bottomPanel;
 		private System.Windows.Forms.Label leadChangesLabel;
-		private System.Windows.Forms.Label totalPointsLebel;
+		private System.Windows.Forms.Label totalPointsLabel;
 		internal System.Windows.Forms.PictureBox logoPictureBox;
 		internal System.Windows.Forms.Panel pnlGradient;
-		internal System.Windows.Forms.Label label1;
+		internal System.Windows.Forms.Label headingLabel;
 		internal System.Windows.Forms.Label titleLabel;
-		internal System.Windows.Forms.Label Label2;
+		internal System.Windows.Forms.Label informationLabel;
 		internal System.Windows.Forms.Button resumeButton;
 		internal System.Windows.Forms.Button resetButton;
 		internal System.Windows.Forms.Button startButton;
@@ -112,13 +112,13 @@ namespace Welvevio.Lunch_Picker
 
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
-			currManger = 
+			placesCurrencyManager = 
 				(CurrencyManager)this.BindingContext[placesDataGridEx.DataSource, placesDataGridEx.DataMember];
-			currDaVi = (System.Data.DataView)currManger.List;
-			currDaVi.AllowNew = false;
+			placesDataView = (System.Data.DataView)placesCurrencyManager.List;
+			placesDataView.AllowNew = false;
 			// Mono's DataGrid repaints nothing when a row changes, and its DataGridBoolColumn shows
 			// and commits the value it read when the edit began, so the edit is dropped instead.
-			currDaVi.ListChanged += delegate
+			placesDataView.ListChanged += delegate
 			{
 				placesDataGridEx.EndEdit(selectedDataGridBoolColumn, placesDataGridEx.CurrentRowIndex, true);
 				placesDataGridEx.Invalidate();
@@ -151,15 +151,15 @@ namespace Welvevio.Lunch_Picker
 			this.pauseButton = new System.Windows.Forms.Button();
 			this.exitButton = new System.Windows.Forms.Button();
 			this.leadChangesLabel = new System.Windows.Forms.Label();
-			this.totalPointsLebel = new System.Windows.Forms.Label();
+			this.totalPointsLabel = new System.Windows.Forms.Label();
 			this.configButton = new System.Windows.Forms.Button();
 			this.resumeButton = new System.Windows.Forms.Button();
 			this.startButton = new System.Windows.Forms.Button();
 			this.logoPictureBox = new System.Windows.Forms.PictureBox();
 			this.pnlGradient = new System.Windows.Forms.Panel();
-			this.label1 = new System.Windows.Forms.Label();
+			this.headingLabel = new System.Windows.Forms.Label();
 			this.titleLabel = new System.Windows.Forms.Label();
-			this.Label2 = new System.Windows.Forms.Label();
+			this.informationLabel = new System.Windows.Forms.Label();
 			this.placesDataGridEx = new Welvevio.Lunch_Picker.DataGridEx();
 			this.mainDataset = new Welvevio.Lunch_Picker.MainDataset();
 			this.placesDataGridTableStyle = new System.Windows.Forms.DataGridTableStyle();
@@ -191,7 +191,7 @@ namespace Welvevio.Lunch_Picker
 			this.bottomPanel.Controls.Add(this.pauseButton);
 			this.bottomPanel.Controls.Add(this.exitButton);
 			this.bottomPanel.Controls.Add(this.leadChangesLabel);
-			this.bottomPanel.Controls.Add(this.totalPointsLebel);
+			this.bottomPanel.Controls.Add(this.totalPointsLabel);
 			this.bottomPanel.Controls.Add(this.configButton);
 			this.bottomPanel.Controls.Add(this.resumeButton);
 			this.bottomPanel.Controls.Add(this.startButton);
@@ -314,19 +314,19 @@ namespace Welvevio.Lunch_Picker
 			this.leadChangesLabel.Text = "199 Lead Changes";
 			this.leadChangesLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
-			// totalPointsLebel
+			// totalPointsLabel
 			// 
-			this.totalPointsLebel.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
-			this.totalPointsLebel.BackColor = System.Drawing.Color.Black;
-			this.totalPointsLebel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-			this.totalPointsLebel.Font = new System.Drawing.Font("Trebuchet MS", 10F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			this.totalPointsLebel.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(147)), ((System.Byte)(193)), ((System.Byte)(242)));
-			this.totalPointsLebel.Location = new System.Drawing.Point(544, 8);
-			this.totalPointsLebel.Name = "totalPointsLebel";
-			this.totalPointsLebel.Size = new System.Drawing.Size(128, 28);
-			this.totalPointsLebel.TabIndex = 91;
-			this.totalPointsLebel.Text = "1999 Total Points";
-			this.totalPointsLebel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.totalPointsLabel.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+			this.totalPointsLabel.BackColor = System.Drawing.Color.Black;
+			this.totalPointsLabel.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+			this.totalPointsLabel.Font = new System.Drawing.Font("Trebuchet MS", 10F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			this.totalPointsLabel.ForeColor = System.Drawing.Color.FromArgb(((System.Byte)(147)), ((System.Byte)(193)), ((System.Byte)(242)));
+			this.totalPointsLabel.Location = new System.Drawing.Point(544, 8);
+			this.totalPointsLabel.Name = "totalPointsLabel";
+			this.totalPointsLabel.Size = new System.Drawing.Size(128, 28);
+			this.totalPointsLabel.TabIndex = 91;
+			this.totalPointsLabel.Text = "1999 Total Points";
+			this.totalPointsLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
 			// configButton
 			// 
@@ -399,25 +399,25 @@ namespace Welvevio.Lunch_Picker
 			this.pnlGradient.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right));
 			this.pnlGradient.BackColor = System.Drawing.Color.WhiteSmoke;
 			this.pnlGradient.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("pnlGradient.BackgroundImage")));
-			this.pnlGradient.Controls.Add(this.label1);
+			this.pnlGradient.Controls.Add(this.headingLabel);
 			this.pnlGradient.Controls.Add(this.titleLabel);
-			this.pnlGradient.Controls.Add(this.Label2);
+			this.pnlGradient.Controls.Add(this.informationLabel);
 			this.pnlGradient.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.pnlGradient.Location = new System.Drawing.Point(7, 22);
 			this.pnlGradient.Name = "pnlGradient";
 			this.pnlGradient.Size = new System.Drawing.Size(667, 32);
 			this.pnlGradient.TabIndex = 91;
 			// 
-			// label1
+			// headingLabel
 			// 
-			this.label1.BackColor = System.Drawing.Color.Transparent;
-			this.label1.Font = new System.Drawing.Font("Trebuchet MS", 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
-			this.label1.Location = new System.Drawing.Point(120, 4);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(512, 24);
-			this.label1.TabIndex = 82;
-			this.label1.Text = "Randomly Find a Lunch Destination";
-			this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.headingLabel.BackColor = System.Drawing.Color.Transparent;
+			this.headingLabel.Font = new System.Drawing.Font("Trebuchet MS", 15.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
+			this.headingLabel.Location = new System.Drawing.Point(120, 4);
+			this.headingLabel.Name = "headingLabel";
+			this.headingLabel.Size = new System.Drawing.Size(512, 24);
+			this.headingLabel.TabIndex = 82;
+			this.headingLabel.Text = "Randomly Find a Lunch Destination";
+			this.headingLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
 			// titleLabel
 			// 
@@ -429,14 +429,14 @@ namespace Welvevio.Lunch_Picker
 			this.titleLabel.TabIndex = 0;
 			this.titleLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
-			// Label2
+			// informationLabel
 			// 
-			this.Label2.BackColor = System.Drawing.Color.Transparent;
-			this.Label2.Location = new System.Drawing.Point(200, 8);
-			this.Label2.Name = "Label2";
-			this.Label2.Size = new System.Drawing.Size(168, 16);
-			this.Label2.TabIndex = 81;
-			this.Label2.Text = "Hardware and Software Information for PC";
+			this.informationLabel.BackColor = System.Drawing.Color.Transparent;
+			this.informationLabel.Location = new System.Drawing.Point(200, 8);
+			this.informationLabel.Name = "informationLabel";
+			this.informationLabel.Size = new System.Drawing.Size(168, 16);
+			this.informationLabel.TabIndex = 81;
+			this.informationLabel.Text = "Hardware and Software Information for PC";
 			// 
 			// placesDataGridEx
 			// 
@@ -683,8 +683,8 @@ namespace Welvevio.Lunch_Picker
 			// A value of 0 turns off excluding recent picks.
 			if (daysFromLast != 0)
 			{
-				ArrayList frequrentlyPickedRestaurants = GetRestaurantsFromHistory(daysFromLast);
-				foreach (string rt in frequrentlyPickedRestaurants)
+				ArrayList frequentlyPickedRestaurants = GetRestaurantsFromHistory(daysFromLast);
+				foreach (string rt in frequentlyPickedRestaurants)
 				{
 					SetCheckStateForGridRows(
 						string.Format("Selected = {0} AND Name = '{1}'", true, rt.Replace("'", "''")),false);
@@ -739,7 +739,7 @@ namespace Welvevio.Lunch_Picker
 		private void Startup()
 		{
 			_isRegistered = IsRegistered();
-			currManger.Refresh();
+			placesCurrencyManager.Refresh();
 			ResetRace();
 		}
 		/// <summary>
@@ -787,7 +787,7 @@ namespace Welvevio.Lunch_Picker
 		}
 		private bool ValidateCheckBoxes()
 		{
-			foreach (DataRowView dr in currDaVi)
+			foreach (DataRowView dr in placesDataView)
 			{
 				if ((bool)dr["Selected"] == true)
 					return true;
@@ -805,12 +805,12 @@ namespace Welvevio.Lunch_Picker
 		/// </summary>
 		private int PickNextMover()
 		{
-			int chk;
+			int row;
 			do
 			{
-				chk = _rnd.Next(0, currDaVi.Count);
-			} while ((bool)currDaVi[chk]["Selected"] == false);
-			return chk;
+				row = _rnd.Next(0, placesDataView.Count);
+			} while ((bool)placesDataView[row]["Selected"] == false);
+			return row;
 		}
 		/// <summary>
 		/// Random.Next has an exclusive upper bound, so this returns 0 to 3. A tick that draws 0
@@ -826,11 +826,11 @@ namespace Welvevio.Lunch_Picker
 		private void GoThroughAll()
 		{
 			//this is done to switch rows in the datagrid;
-			for (int i = 0; i < currManger.Count; i++)
+			for (int i = 0; i < placesCurrencyManager.Count; i++)
 			{
-				currManger.Position = i;
+				placesCurrencyManager.Position = i;
 			}
-			currManger.Position = 0;
+			placesCurrencyManager.Position = 0;
 		}
 		/// <summary>
 		/// Keeps one history row per calendar day, matched on the short-date string. A second pick
@@ -870,7 +870,7 @@ namespace Welvevio.Lunch_Picker
 			Int32 moveRow = PickNextMover();
 			Int32 increment = PickNextIncrement();
 			UpdateScore(moveRow, increment);
-			MainDataset.PlaceRow pRow = (MainDataset.PlaceRow)currDaVi[moveRow].Row;
+			MainDataset.PlaceRow pRow = (MainDataset.PlaceRow)placesDataView[moveRow].Row;
 			// The first row to reach FINAL_SCORE wins. Its pick is recorded and saved, and Start
 			// stays disabled until Reset zeroes the scores.
 			if (pRow.Score >= FINAL_SCORE)
@@ -895,7 +895,7 @@ namespace Welvevio.Lunch_Picker
 		private void UpdateScore(Int32 row, Int32 increment)
 		{
 			MainDataset.PlaceRow pRow = 
-				(MainDataset.PlaceRow)currDaVi[row].Row;
+				(MainDataset.PlaceRow)placesDataView[row].Row;
 			// Trims the step so a score never passes FINAL_SCORE. For example, a score of 98 with
 			// a step of 3 becomes a step of 2, landing on exactly 100. tmr_Tick relies on this to
 			// end the race at 100.
@@ -935,7 +935,7 @@ namespace Welvevio.Lunch_Picker
 			// The high score restarts at 0, so the first nonzero move counts as a lead change.
 			_highScore = 0;
 			_currentLeader = -1;
-			foreach (DataRowView dr in currDaVi)
+			foreach (DataRowView dr in placesDataView)
 			{
 				dr["Score"] = 0;
 			}
@@ -946,7 +946,7 @@ namespace Welvevio.Lunch_Picker
 		}
 		private void UpdateStatus()
 		{
-			this.totalPointsLebel.Text = string.Format("{0} total points", _totalPoints);
+			this.totalPointsLabel.Text = string.Format("{0} total points", _totalPoints);
 			this.leadChangesLabel.Text = string.Format("{0} lead changes", _leadChanges);
 		}
 
@@ -1245,15 +1245,15 @@ namespace Welvevio.Lunch_Picker
 		{
 			if (e.Button == MouseButtons.Left)
 			{
-				DataGrid dt = (DataGrid)sender;
-				System.Drawing.Point pt = dt.PointToClient(Cursor.Position);
-				DataGrid.HitTestInfo htInfo = dt.HitTest(pt.X, pt.Y);
+				DataGrid grid = (DataGrid)sender;
+				System.Drawing.Point pt = grid.PointToClient(Cursor.Position);
+				DataGrid.HitTestInfo htInfo = grid.HitTest(pt.X, pt.Y);
 				// Only a left click on the checkbox column of an existing place row toggles
 				// selection, and not while the race runs. Rows with no price are not toggled.
 				if (htInfo.Type == DataGrid.HitTestType.Cell && !tmr.Enabled &&
 					htInfo.Row < mainDataset.Place.Rows.Count && htInfo.Column == 0)
 				{
-					MainDataset.PlaceRow pr = (MainDataset.PlaceRow)currDaVi[htInfo.Row].Row;
+					MainDataset.PlaceRow pr = (MainDataset.PlaceRow)placesDataView[htInfo.Row].Row;
 					if (!pr.IsAveragePriceNull())
 						pr.Selected = !pr.Selected;
 				}

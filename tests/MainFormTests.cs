@@ -54,7 +54,7 @@ namespace Welvevio.Lunch_Picker.Tests
 					Assert.Less(pr.Score, 100);
 			}
 			Assert.AreEqual(100, winner.Score);
-			Assert.AreEqual(total + " total points", Get<Label>(f, "totalPointsLebel").Text);
+			Assert.AreEqual(total + " total points", Get<Label>(f, "totalPointsLabel").Text);
 			Assert.IsFalse(Get<Button>(f, "startButton").Enabled);
 			Assert.IsTrue(Get<Button>(f, "calendarButton").Enabled);
 			MainDataset saved = new MainDataset();
@@ -82,7 +82,7 @@ namespace Welvevio.Lunch_Picker.Tests
 			Click(f, "btnReset_Click");
 			foreach (MainDataset.PlaceRow pr in Get<MainDataset>(f, "mainDataset").Place)
 				Assert.AreEqual(0, pr.Score);
-			Assert.AreEqual("0 total points", Get<Label>(f, "totalPointsLebel").Text);
+			Assert.AreEqual("0 total points", Get<Label>(f, "totalPointsLabel").Text);
 			Assert.AreEqual("0 lead changes", Get<Label>(f, "leadChangesLabel").Text);
 			Assert.IsTrue(Get<Button>(f, "startButton").Enabled);
 		}
@@ -92,7 +92,7 @@ namespace Welvevio.Lunch_Picker.Tests
 		{
 			MainForm f = OpenMainForm();
 			DataGrid grid = Get<DataGrid>(f, "placesDataGridEx");
-			Get<System.Data.DataView>(f, "currDaVi").Sort = "AveragePrice";
+			Get<System.Data.DataView>(f, "placesDataView").Sort = "AveragePrice";
 			Rectangle cell = grid.GetCellBounds(2, 0);
 			Cursor.Position = grid.PointToScreen(new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
 			Call(f, "placesDataGridEx_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
