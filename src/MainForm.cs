@@ -110,7 +110,7 @@ namespace Welvevio.Lunch_Picker
 			base.Dispose( disposing );
 		}
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			placesCurrencyManager = 
 				(CurrencyManager)this.BindingContext[placesDataGridEx.DataSource, placesDataGridEx.DataMember];
@@ -217,7 +217,7 @@ namespace Welvevio.Lunch_Picker
 			this.searchOptionsButton.TabIndex = 94;
 			this.searchOptionsButton.Text = "&Limit Available Restaurants";
 			this.searchOptionsButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.searchOptionsButton.Click += new System.EventHandler(this.btnSearchOptions_Click);
+			this.searchOptionsButton.Click += new System.EventHandler(this.searchOptionsButton_Click);
 			// 
 			// imageList
 			// 
@@ -242,7 +242,7 @@ namespace Welvevio.Lunch_Picker
 			this.aboutButton.TabIndex = 93;
 			this.aboutButton.Text = "&About";
 			this.aboutButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.aboutButton.Click += new System.EventHandler(this.btnAbout_Click);
+			this.aboutButton.Click += new System.EventHandler(this.aboutButton_Click);
 			// 
 			// resetButton
 			// 
@@ -260,7 +260,7 @@ namespace Welvevio.Lunch_Picker
 			this.resetButton.TabIndex = 3;
 			this.resetButton.Text = "&Reset";
 			this.resetButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.resetButton.Click += new System.EventHandler(this.btnReset_Click);
+			this.resetButton.Click += new System.EventHandler(this.resetButton_Click);
 			// 
 			// pauseButton
 			// 
@@ -279,7 +279,7 @@ namespace Welvevio.Lunch_Picker
 			this.pauseButton.Text = "Pau&se";
 			this.pauseButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
 			this.pauseButton.Visible = false;
-			this.pauseButton.Click += new System.EventHandler(this.btnStart_Click);
+			this.pauseButton.Click += new System.EventHandler(this.startButton_Click);
 			// 
 			// exitButton
 			// 
@@ -298,7 +298,7 @@ namespace Welvevio.Lunch_Picker
 			this.exitButton.TabIndex = 5;
 			this.exitButton.Text = "E&xit";
 			this.exitButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.exitButton.Click += new System.EventHandler(this.btnExit_Click);
+			this.exitButton.Click += new System.EventHandler(this.exitButton_Click);
 			// 
 			// leadChangesLabel
 			// 
@@ -344,7 +344,7 @@ namespace Welvevio.Lunch_Picker
 			this.configButton.TabIndex = 4;
 			this.configButton.Text = "&Config";
 			this.configButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.configButton.Click += new System.EventHandler(this.btnConfig_Click);
+			this.configButton.Click += new System.EventHandler(this.configButton_Click);
 			// 
 			// resumeButton
 			// 
@@ -363,7 +363,7 @@ namespace Welvevio.Lunch_Picker
 			this.resumeButton.Text = "Re&sume";
 			this.resumeButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
 			this.resumeButton.Visible = false;
-			this.resumeButton.Click += new System.EventHandler(this.btnStart_Click);
+			this.resumeButton.Click += new System.EventHandler(this.startButton_Click);
 			// 
 			// startButton
 			// 
@@ -381,7 +381,7 @@ namespace Welvevio.Lunch_Picker
 			this.startButton.TabIndex = 0;
 			this.startButton.Text = "&Start";
 			this.startButton.TextAlign = System.Drawing.ContentAlignment.BottomLeft;
-			this.startButton.Click += new System.EventHandler(this.btnStart_Click);
+			this.startButton.Click += new System.EventHandler(this.startButton_Click);
 			// 
 			// logoPictureBox
 			// 
@@ -463,7 +463,7 @@ namespace Welvevio.Lunch_Picker
 			this.placesDataGridEx.TabIndex = 2;
 			this.placesDataGridEx.TableStyles.AddRange(new System.Windows.Forms.DataGridTableStyle[] {
 			this.placesDataGridTableStyle});
-			this.placesDataGridEx.Resize += new System.EventHandler(this.restaurantsDataGridEx_Resize);
+			this.placesDataGridEx.Resize += new System.EventHandler(this.placesDataGridEx_Resize);
 			this.placesDataGridEx.MouseDown += new System.Windows.Forms.MouseEventHandler(this.placesDataGridEx_MouseDown);
 			// 
 			// mainDataset
@@ -588,8 +588,8 @@ namespace Welvevio.Lunch_Picker
 			this.Name = "MainForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Lunch Picker";
-			this.Resize += new System.EventHandler(this.frmMain_Resize);
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Resize += new System.EventHandler(this.MainForm_Resize);
+			this.Load += new System.EventHandler(this.MainForm_Load);
 			this.bottomPanel.ResumeLayout(false);
 			this.pnlGradient.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.placesDataGridEx)).EndInit();
@@ -746,7 +746,7 @@ namespace Welvevio.Lunch_Picker
 		/// Start, Pause and Resume all use this handler. Whether the timer is running decides
 		/// whether this call pauses or starts.
 		/// </summary>
-		private void btnStart_Click(object sender, System.EventArgs e)
+		private void startButton_Click(object sender, System.EventArgs e)
 		{
 
 			if (tmr.Enabled)
@@ -794,13 +794,13 @@ namespace Welvevio.Lunch_Picker
 			}
 			return false;
 		}
-		private void btnExit_Click(object sender, System.EventArgs e)
+		private void exitButton_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
 		/// <summary>
 		/// Loops until it lands on a selected row, so at least one row must be selected.
-		/// btnStart_Click checks this with ValidateCheckBoxes before it enables the timer, and
+		/// startButton_Click checks this with ValidateCheckBoxes before it enables the timer, and
 		/// Selected is never changed while the race runs.
 		/// </summary>
 		private int PickNextMover()
@@ -919,7 +919,7 @@ namespace Welvevio.Lunch_Picker
 			}
 			UpdateStatus();
 		}
-		private void btnReset_Click(object sender, System.EventArgs e)
+		private void resetButton_Click(object sender, System.EventArgs e)
 		{
 			ResetRace();
 		}
@@ -950,7 +950,7 @@ namespace Welvevio.Lunch_Picker
 			this.leadChangesLabel.Text = string.Format("{0} lead changes", _leadChanges);
 		}
 
-		private void btnConfig_Click(object sender, System.EventArgs e)
+		private void configButton_Click(object sender, System.EventArgs e)
 		{
 			// An unregistered user must register before configuring. The dataset is reloaded
 			// either from saved data or from the demo list, and the cached settings row is
@@ -1071,13 +1071,13 @@ namespace Welvevio.Lunch_Picker
 			ds.UserSettings.AddUserSettingsRow(usr);
 			return ds;
 		}
-		private void btnAbout_Click(object sender, System.EventArgs e)
+		private void aboutButton_Click(object sender, System.EventArgs e)
 		{
 			AboutForm af = new AboutForm();
 			af.ShowDialog();
 		}
 
-		private void btnSearchOptions_Click(object sender, System.EventArgs e)
+		private void searchOptionsButton_Click(object sender, System.EventArgs e)
 		{
 			LimitForm lf = new LimitForm();
 			lf.IsUseCuisineTypes = userSettingsRow.IsUseCuisineTypes;
@@ -1105,7 +1105,7 @@ namespace Welvevio.Lunch_Picker
 		/// <summary>
 		/// Stops progress painting during a form resize so the grid redraws from its base state.
 		/// </summary>
-		private void frmMain_Resize(object sender, System.EventArgs e)
+		private void MainForm_Resize(object sender, System.EventArgs e)
 		{
 			placesDataGridEx.IsBaseRedrew = false;
 			placesDataGridEx.IsProgressing = false;			
@@ -1236,7 +1236,7 @@ namespace Welvevio.Lunch_Picker
 			isGridResizing = false;
 		}
 
-		private void restaurantsDataGridEx_Resize(object sender, EventArgs e)
+		private void placesDataGridEx_Resize(object sender, EventArgs e)
 		{
 			FitGridColumnsWidth();
 		}

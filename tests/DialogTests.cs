@@ -33,7 +33,7 @@ namespace Welvevio.Lunch_Picker.Tests
 				shown = Get<string>(box, "msgbox_text");
 				box.Close();
 			});
-			Click(f, "btnConfig_Click");
+			Click(f, "configButton_Click");
 			Assert.AreEqual("Invalid Registration Code.", shown);
 			Assert.IsFalse(Get<bool>(f, "_isRegistered"));
 			Assert.AreEqual(8, Get<MainDataset>(f, "mainDataset").Place.Count);
@@ -99,7 +99,7 @@ namespace Welvevio.Lunch_Picker.Tests
 				((LimitForm)lf).MaximumPrice = 50;
 				ClickButton(lf, "okButton");
 			});
-			Click(f, "btnSearchOptions_Click");
+			Click(f, "searchOptionsButton_Click");
 			Assert.AreEqual("Wendy’s;McDonald’s;Red Lobster;Papa John’s;", SelectedNames(f));
 			MainDataset saved = new MainDataset();
 			Data.Load(saved);
@@ -186,7 +186,7 @@ namespace Welvevio.Lunch_Picker.Tests
 		{
 			MainForm f = OpenMainForm();
 			Timer tmr = Get<Timer>(f, "tmr");
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			for (int i = 0; i < 10000 && tmr.Enabled; i++)
 				Click(f, "tmr_Tick");
 			string pick = null;
@@ -210,7 +210,7 @@ namespace Welvevio.Lunch_Picker.Tests
 					text += c.Text + ";";
 				ClickButton(af, "okButton");
 			});
-			Click(f, "btnAbout_Click");
+			Click(f, "aboutButton_Click");
 			Assert.AreEqual("Lunch Picker;Version 1.0.0.0;Randomly Find a Lunch Destination;&OK;", text);
 		}
 	}

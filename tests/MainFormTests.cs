@@ -13,7 +13,7 @@ namespace Welvevio.Lunch_Picker.Tests
 
 		private static void RunRace(MainForm f)
 		{
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			Timer tmr = Get<Timer>(f, "tmr");
 			PumpUntil(delegate { return !tmr.Enabled; });
 		}
@@ -68,18 +68,18 @@ namespace Welvevio.Lunch_Picker.Tests
 		{
 			MainForm f = OpenMainForm();
 			Timer tmr = Get<Timer>(f, "tmr");
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			Assert.IsTrue(tmr.Enabled);
 			Assert.IsFalse(Get<Button>(f, "searchOptionsButton").Enabled, "no limits while the race runs");
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			Assert.IsFalse(tmr.Enabled);
 			Assert.IsTrue(Get<Button>(f, "searchOptionsButton").Enabled);
 			Assert.IsTrue(Get<Button>(f, "resumeButton").Visible);
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			Assert.IsTrue(tmr.Enabled);
 			PumpUntil(delegate { return Get<int>(f, "_totalPoints") > 0; });
-			Click(f, "btnStart_Click");
-			Click(f, "btnReset_Click");
+			Click(f, "startButton_Click");
+			Click(f, "resetButton_Click");
 			foreach (MainDataset.PlaceRow pr in Get<MainDataset>(f, "mainDataset").Place)
 				Assert.AreEqual(0, pr.Score);
 			Assert.AreEqual("0 total points", Get<Label>(f, "totalPointsLabel").Text);
@@ -97,7 +97,7 @@ namespace Welvevio.Lunch_Picker.Tests
 			Cursor.Position = grid.PointToScreen(new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
 			Call(f, "placesDataGridEx_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			Assert.AreEqual(ALL_PLACES.Replace("Papa John’s;", ""), SelectedNames(f));
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			Call(f, "placesDataGridEx_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
 			Assert.AreEqual(ALL_PLACES.Replace("Papa John’s;", ""), SelectedNames(f), "no toggle while the race runs");
 		}
@@ -114,7 +114,7 @@ namespace Welvevio.Lunch_Picker.Tests
 				shown = Get<string>(box, "msgbox_text");
 				box.Close();
 			});
-			Click(f, "btnStart_Click");
+			Click(f, "startButton_Click");
 			Assert.AreEqual("You must select at least one restaurant to be in the race.", shown);
 			Assert.IsFalse(Get<Timer>(f, "tmr").Enabled);
 		}
@@ -123,7 +123,7 @@ namespace Welvevio.Lunch_Picker.Tests
 		public void ExitClosesTheWindow()
 		{
 			MainForm f = OpenMainForm();
-			Click(f, "btnExit_Click");
+			Click(f, "exitButton_Click");
 			Assert.IsTrue(f.IsDisposed);
 		}
 
@@ -157,7 +157,7 @@ namespace Welvevio.Lunch_Picker.Tests
 			Assert.AreEqual(1, Get<int>(f, "_leadChanges"));
 			Call(f, "UpdateScore", 1, 1);
 			Assert.AreEqual(2, Get<int>(f, "_leadChanges"));
-			Click(f, "btnReset_Click");
+			Click(f, "resetButton_Click");
 			Call(f, "UpdateScore", 1, 1);
 			Assert.AreEqual(1, Get<int>(f, "_leadChanges"), "the first move after Reset changes the lead");
 		}
