@@ -902,8 +902,7 @@ namespace Welvevio.Lunch_Picker
 			while (pRow.Score + increment > FINAL_SCORE)
 				increment--;
 			_totalPoints += increment;
-			Int32 currentScore = pRow.Score;
-			Int32 newScore = currentScore + increment;
+			Int32 newScore = pRow.Score + increment;
 			pRow.Score = newScore;
 			// The lead changes only when a score strictly beats the high score. A row that just
 			// ties the leader does not count, and a leader extending its own lead adds no lead
@@ -1031,37 +1030,37 @@ namespace Welvevio.Lunch_Picker
 			drow = ds.Place.NewPlaceRow();
 			drow.Name = "Burger King";
 			drow.PaymentType = 3;
-			drow.AveragePrice = (decimal)50;
+			drow.AveragePrice = 50;
 			drow.CuisineType = "Fast Food";
 			ds.Place.AddPlaceRow(drow);
 			drow = ds.Place.NewPlaceRow();
 			drow.Name = "Red Lobster";
 			drow.PaymentType = 7;
-			drow.AveragePrice = (decimal)25;
+			drow.AveragePrice = 25;
 			drow.CuisineType = "Seafood";
 			ds.Place.AddPlaceRow(drow);
 			drow = ds.Place.NewPlaceRow();
 			drow.Name = "Pizza Hut";
 			drow.PaymentType = 7;
-			drow.AveragePrice = (decimal)75;
+			drow.AveragePrice = 75;
 			drow.CuisineType = "Pizza";
 			ds.Place.AddPlaceRow(drow);
 			drow = ds.Place.NewPlaceRow();
 			drow.Name = "Papa John’s";
 			drow.PaymentType = 7;
-			drow.AveragePrice = (decimal)35;
+			drow.AveragePrice = 35;
 			drow.CuisineType = "Pizza";
 			ds.Place.AddPlaceRow(drow);
 			drow = ds.Place.NewPlaceRow();
 			drow.Name = "China Wok";
 			drow.PaymentType = 7;
-			drow.AveragePrice = (decimal)60;
+			drow.AveragePrice = 60;
 			drow.CuisineType = "Chinese";
 			ds.Place.AddPlaceRow(drow);
 			drow = ds.Place.NewPlaceRow();
 			drow.Name = "Olive Garden";
 			drow.PaymentType = 7;
-			drow.AveragePrice = (decimal)80;
+			drow.AveragePrice = 80;
 			drow.CuisineType = "Italian";
 			ds.Place.AddPlaceRow(drow);
 			#endregion
@@ -1188,7 +1187,7 @@ namespace Welvevio.Lunch_Picker
 						// resized gives up the rest of the overflow.
 						totStylesWidth -= scoreDataGridTextBoxColumn.Width;
 						totStylesWidth += 50;
-						((DataGridColumnStyle)sender).Width -= totStylesWidth - myGridWidth;
+						dgc.Width -= totStylesWidth - myGridWidth;
 						scoreDataGridTextBoxColumn.Width = 50;
 					}
 				}
@@ -1222,14 +1221,12 @@ namespace Welvevio.Lunch_Picker
 			}
 			else
 			{
-				int width = placesDataGridTableStyle.GridColumnStyles[0].Width;
 				int newWidth = (myGridWidth - placesDataGridTableStyle.GridColumnStyles[0].Width) / (cnt - 1);
 				for (int i = 0; i < placesDataGridTableStyle.GridColumnStyles.Count; i++)
 				{
 					if (i != 0)
 					{
 						placesDataGridTableStyle.GridColumnStyles[i].Width = newWidth;
-						width += newWidth;
 					}
 				}
 			}
